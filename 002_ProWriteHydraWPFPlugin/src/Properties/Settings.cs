@@ -1,0 +1,38 @@
+using System.Configuration;
+
+namespace ProWriteHydraWPFPlugin.Properties
+{
+
+
+    public class Settings : ApplicationSettingsBase
+    {
+        public static Settings Value
+        {
+            get
+            {
+                // Double-checked creation, so only one Settings instance is made. The lock is
+                // released in the inner finally, so it is only entered when the inner check also
+                // runs.
+                if ((m_Value == null))
+                {
+                    System.Threading.Monitor.Enter(m_SyncObject);
+                    if ((m_Value == null))
+                    {
+                        try
+                        {
+                            m_Value = new Settings();
+                        }
+                        finally
+                        {
+                            System.Threading.Monitor.Exit(m_SyncObject);
+                        }
+                    }
+                }
+                return m_Value;
+            }
+        }
+
+        private static Settings m_Value;
+        private static object m_SyncObject = new object();
+    }
+}
