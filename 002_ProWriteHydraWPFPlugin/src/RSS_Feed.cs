@@ -81,12 +81,15 @@ namespace ProWriteHydraWPFPlugin
                 // the first load (happens below)
                 initialLoad = true;
                 // Setting Source starts the navigation without waiting for it, so the script below
-                // can run before the new page has loaded.
+                // waits for NavigationCompleted; before it, the script would read the blank first document.
+                var pageLoaded = new TaskCompletionSource<bool>();
+                browser.NavigationCompleted += (sender, args) => pageLoaded.TrySetResult(true);
                 browser.Source = new Uri(RSS_URL);
                 bool isWebPageModified = false;
                 if(isOnStartup)
                 {
                     DateTime webPageLastModifiedDate = DateTime.MinValue;
+                    await pageLoaded.Task;
                     var lastModifiedScript = await browser.ExecuteScriptAsync("document.lastModified;");                    
                     // ExecuteScriptAsync returns the result JSON-encoded, so a string comes back
                     // wrapped in quotes; this strips the first and last character. For example
