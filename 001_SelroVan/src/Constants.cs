@@ -33,10 +33,9 @@ namespace SelroVan {
         //Location of session info file
         public static readonly string SessionInfoFile = System.IO.Path.GetTempPath() + "\\TORVIDEX\\user_session_info.json";
         /// <summary>
-        /// Not readonly: UserControl1 appends a product name to this on every construction, so a
-        /// second dialog in the same process builds a key with both names appended.
+        /// The root key; each UserControl1 appends its product to its own copy.
         /// </summary>
-        public static string ApplicationKey = "SOFTWARE\\Computer Engineering, Inc.\\";
+        public static readonly string ApplicationKey = "SOFTWARE\\Computer Engineering, Inc.\\";
         public static readonly string SessionInfoKeyName = "SessionInfoHash";
     }
 }

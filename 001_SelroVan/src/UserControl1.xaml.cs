@@ -26,6 +26,9 @@ namespace SelroVan {
         Auth0Client client;
         userSessionInfo sessionInfo;
 
+        // The root key plus this dialog's product, so each dialog has its own key.
+        private string applicationKey = Constants.ApplicationKey;
+
         private string envDevValue;
         private string envCloudValue;
 
@@ -63,29 +66,29 @@ namespace SelroVan {
                 switch (requestedClient) {
                     case Constants.Clients.Fabrication_Manager:
                         clientId = clientIdFM;
-                        Constants.ApplicationKey += "FabricationManager";
+                        applicationKey += "FabricationManager";
                         break;
                     case Constants.Clients.ProWriteS9:
                         clientId = clientIdPW;
-                        Constants.ApplicationKey += "ProWrite S9";
+                        applicationKey += "ProWrite S9";
                         break;
                     case Constants.Clients.ProWriteD1:
                         // ProWrite D1 shares the PW client ID with S9 and differs only in the
                         // registry key suffix.
                         clientId = clientIdPW;
-                        Constants.ApplicationKey += "ProWrite D1";
+                        applicationKey += "ProWrite D1";
                         break;
                     case Constants.Clients.DesignCalcs:
                         clientId = clientIdDC;
-                        Constants.ApplicationKey += "DesignCalc";
+                        applicationKey += "DesignCalc";
                         break;
                     case Constants.Clients.PRGStartPro:
                         clientId = clientIdPRGStartPro;
-                        Constants.ApplicationKey += "PRG";
+                        applicationKey += "PRG";
                         break;
                     case Constants.Clients.Finglow:
                         clientId = clientIdFG;
-                        Constants.ApplicationKey += "Finglow";
+                        applicationKey += "Finglow";
                         break;
                     default:
                         Log.Error("An unsupported client is requesting authorization, client: " + requestedClient.ToString());
@@ -127,7 +130,7 @@ namespace SelroVan {
                 if (File.Exists(SessionInfoFile)) {
                     string sessionInfoData = File.ReadAllText(SessionInfoFile);
                     string sessionHash = sessionInfoData.ToSha256();
-                    string regHash = GetValueFromRegistry(ApplicationKey, SessionInfoKeyName);
+                    string regHash = GetValueFromRegistry(applicationKey, SessionInfoKeyName);
 
                     //Session file has been tampered with, end session
                     if (regHash == null || sessionHash != regHash) {
@@ -183,6 +186,7 @@ namespace SelroVan {
                     if (sessionTimeout != null && sessionTimeout.Count() > 0) {
                         var sid = from x in loginResult.User.Claims where x.Type == "sid" select x;
 
+                        Directory.CreateDirectory(Path.GetDirectoryName(SessionInfoFile));
                         if (File.Exists(SessionInfoFile) && sessionInfo != null) {
                             //If the session id doesn't match then a new session has been created. Delete the old file and create a new file with the new info
                             if (sessionInfo.sessionId != sid.FirstOrDefault().Value) {
@@ -193,7 +197,7 @@ namespace SelroVan {
                                 File.WriteAllText(SessionInfoFile, jsonData);
                                 // The registry hash must be written from the same jsonData string
                                 // as the file, or the next start sees a mismatch.
-                                SetValueToRegistry(ApplicationKey, SessionInfoKeyName, jsonData.ToSha256());
+                                SetValueToRegistry(applicationKey, SessionInfoKeyName, jsonData.ToSha256());
                             }
                         } else {
                             // Reached on first login and also after a tampered or expired file,
@@ -203,14 +207,14 @@ namespace SelroVan {
                             string jsonData = JsonConvert.SerializeObject(sessionInfo);
                             //The object is written to the file
                             File.WriteAllText(SessionInfoFile, jsonData);
-                            SetValueToRegistry(ApplicationKey, SessionInfoKeyName, jsonData.ToSha256());
+                            SetValueToRegistry(applicationKey, SessionInfoKeyName, jsonData.ToSha256());
                         }
                     } else {
                         if (File.Exists(SessionInfoFile)) {
                             File.Delete(SessionInfoFile);
                             // DeleteValue throws if the file exists but the registry value does
                             // not.
-                            DeleteValueFromRegistry(ApplicationKey, SessionInfoKeyName);
+                            DeleteValueFromRegistry(applicationKey, SessionInfoKeyName);
                         }
                     }
 
