@@ -56,6 +56,11 @@ namespace Tests
                 Assert.True(feed.Visible);
                 Assert.Equal("Fabrikam News", feed.Text);
                 Assert.Equal("Release 9.2", feed.Controls[0].Text);
+
+                // Closing by the user only hides the window.
+                feed.Close();
+                Assert.False(feed.Visible);
+                Assert.False(feed.IsDisposed);
             }
         }
 
