@@ -72,6 +72,11 @@ namespace Tests
             var first = new DateTime(2026, 11, 2, 9, 30, 0);
             var newer = first.AddDays(3);
 
+            // A page that fails to load neither shows nor stores a date.
+            using (RSS_Feed feed = LoadWindow(true))
+                Assert.False(feed.Visible);
+            Assert.Null(StoredS9Date());
+
             using (new LocalServer(Page, first))
             {
                 using (RSS_Feed feed = LoadWindow(true))

@@ -82,14 +82,16 @@ namespace ProWriteHydraWPFPlugin
                 initialLoad = true;
                 // Setting Source starts the navigation without waiting for it, so the script below
                 // waits for NavigationCompleted; before it, the script would read the blank first document.
+                // A page that failed to load is not compared: its date is that of the error page.
                 var pageLoaded = new TaskCompletionSource<bool>();
-                browser.NavigationCompleted += (sender, args) => pageLoaded.TrySetResult(true);
+                browser.NavigationCompleted += (sender, args) => pageLoaded.TrySetResult(args.IsSuccess);
                 browser.Source = new Uri(RSS_URL);
                 bool isWebPageModified = false;
                 if(isOnStartup)
                 {
                     DateTime webPageLastModifiedDate = DateTime.MinValue;
-                    await pageLoaded.Task;
+                    if (!await pageLoaded.Task)
+                        return;
                     var lastModifiedScript = await browser.ExecuteScriptAsync("document.lastModified;");                    
                     // ExecuteScriptAsync returns the result JSON-encoded, so a string comes back
                     // wrapped in quotes; this strips the first and last character. For example

@@ -1,9 +1,10 @@
 // Stand-in for the WebView2 control (Microsoft.Web.WebView2.WinForms and .Core), whose real package
 // needs the Edge runtime that Linux lacks. It renders nothing: a plain Windows Forms control with the
 // members the news window uses. Setting Source raises NavigationStarting, which may cancel it, then
-// loads the page over HTTP in the background, as a browser does, and raises NavigationCompleted; the
-// control paints the page's text. ExecuteScriptAsync answers "document.lastModified;" alone, from the
-// document loaded so far: the page's Last-Modified header, or now for the blank first document.
+// loads the page over HTTP in the background, as a browser does, and raises NavigationCompleted, with
+// IsSuccess false when the page could not be loaded; the control paints the page's text.
+// ExecuteScriptAsync answers "document.lastModified;" alone, from the document loaded so far: the
+// page's Last-Modified header, or now for the blank first document.
 using System;
 using System.ComponentModel;
 using System.Drawing;
@@ -20,7 +21,15 @@ namespace Microsoft.Web.WebView2.Core
 
     public class CoreWebView2CreationProperties { }
 
-    public class CoreWebView2NavigationCompletedEventArgs : EventArgs { }
+    public class CoreWebView2NavigationCompletedEventArgs : EventArgs
+    {
+        public CoreWebView2NavigationCompletedEventArgs(bool isSuccess)
+        {
+            IsSuccess = isSuccess;
+        }
+
+        public bool IsSuccess { get; }
+    }
 
     public class CoreWebView2NavigationStartingEventArgs : EventArgs
     {
@@ -113,6 +122,7 @@ namespace Microsoft.Web.WebView2.WinForms
         {
             string page;
             DateTime? pageDate = null;
+            bool isSuccess = true;
             try
             {
                 using (var client = new WebClient())
@@ -127,11 +137,12 @@ namespace Microsoft.Web.WebView2.WinForms
             {
                 // A browser shows its error page, whose date is the time it was made.
                 page = ex.Message;
+                isSuccess = false;
             }
             lastModified = pageDate ?? DateTime.Now;
             Text = WebUtility.HtmlDecode(Regex.Replace(page, @"<head.*?</head>|<[^>]*>", "", RegexOptions.Singleline | RegexOptions.IgnoreCase)).Trim();
             Invalidate();
-            NavigationCompleted?.Invoke(this, new CoreWebView2NavigationCompletedEventArgs());
+            NavigationCompleted?.Invoke(this, new CoreWebView2NavigationCompletedEventArgs(isSuccess));
         }
 
         protected override void OnPaint(PaintEventArgs e)
