@@ -148,7 +148,7 @@ namespace ProWriteHydraWPFPlugin
 
         /// <summary>
         /// Returns null when the key or the value is missing. A value that cannot be parsed throws,
-        /// and in that case the key is not closed.
+        /// after the key has been closed.
         /// </summary>
         private DateTime? getLastModifiedDateFromRegistry(string subKey, string keyName)
         {
@@ -156,13 +156,12 @@ namespace ProWriteHydraWPFPlugin
             if (registryKey is null)
                 return null;
             var registryLastModifiedDateString = registryKey.GetValue(keyName)?.ToString();
+            registryKey.Close();
             if (registryLastModifiedDateString is null)
             {
-                registryKey.Close();
                 return null;
             }
             var registryLastModifiedDate = Convert.ToDateTime(registryLastModifiedDateString);
-            registryKey.Close();
             return registryLastModifiedDate;
         }
 

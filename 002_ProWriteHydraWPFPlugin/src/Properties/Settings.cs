@@ -11,21 +11,20 @@ namespace ProWriteHydraWPFPlugin.Properties
             get
             {
                 // Double-checked creation, so only one Settings instance is made. The lock is
-                // released in the inner finally, so it is only entered when the inner check also
-                // runs.
+                // released in the finally, also when another thread made the instance first.
                 if ((m_Value == null))
                 {
                     System.Threading.Monitor.Enter(m_SyncObject);
-                    if ((m_Value == null))
+                    try
                     {
-                        try
+                        if ((m_Value == null))
                         {
                             m_Value = new Settings();
                         }
-                        finally
-                        {
-                            System.Threading.Monitor.Exit(m_SyncObject);
-                        }
+                    }
+                    finally
+                    {
+                        System.Threading.Monitor.Exit(m_SyncObject);
                     }
                 }
                 return m_Value;
