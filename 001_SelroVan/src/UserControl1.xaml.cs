@@ -92,10 +92,9 @@ namespace SelroVan {
                         break;
                     default:
                         Log.Error("An unsupported client is requesting authorization, client: " + requestedClient.ToString());
-                        // Closing inside the constructor runs before ShowDialog; clientId stays
-                        // empty and the options below are still built.
-                        this.Close();
-                        break;
+                        // The window cannot close before it is shown, so the catch below ends
+                        // the dialog as failed.
+                        throw new ArgumentException("Unsupported client: " + requestedClient.ToString());
                 }
 
                 clientOptions.Domain = domain;
@@ -109,9 +108,10 @@ namespace SelroVan {
             } catch (Exception ex) {
                 Log.Error("An unexpected error occured attempting to start user authentication, error message: " + ex.Message);
                 MessageBox.Show("An unexpected error occured attempting to start user authentication. Please contact support at support@helpdesk.example", "Authentication Error", MessageBoxButton.OK, MessageBoxImage.Error);
-                // Setting DialogResult before ShowDialog has started throws
-                // InvalidOperationException, which escapes this catch to the caller.
-                DialogResult = false;
+                // DialogResult can only be set once ShowDialog has shown the window, so it is set
+                // when the window loads, in place of starting the sign-in.
+                Loaded -= Auth0Window_Loaded;
+                Loaded += (sender, args) => DialogResult = false;
             }
         }
         private Window GetAuth0Window() {
@@ -212,8 +212,7 @@ namespace SelroVan {
                     } else {
                         if (File.Exists(SessionInfoFile)) {
                             File.Delete(SessionInfoFile);
-                            // DeleteValue throws if the file exists but the registry value does
-                            // not.
+                            // The registry value may be missing, e.g. when another product wrote the file.
                             DeleteValueFromRegistry(applicationKey, SessionInfoKeyName);
                         }
                     }
@@ -273,7 +272,7 @@ namespace SelroVan {
         private void DeleteValueFromRegistry(string subKey, string keyName) {
             var key = Registry.CurrentUser.OpenSubKey(subKey, true);
             if (key != null) {
-                key.DeleteValue(keyName);
+                key.DeleteValue(keyName, false);
             }
             key?.Close();
         }
