@@ -41,8 +41,8 @@ namespace ProWriteHydraWPFPlugin
             // exceptions raised before its first await.
             try
             {
-                RSS_Feed rSS_Feed = new RSS_Feed();
-                rSS_Feed.LoadWindow(false, false);
+                RSS_Feed rssFeed = new RSS_Feed();
+                rssFeed.LoadWindow(false, false);
             }
             catch (System.Exception e)
             {
@@ -53,10 +53,10 @@ namespace ProWriteHydraWPFPlugin
         {
             try
             {
-                RSS_Feed rSS_Feed = new RSS_Feed();
+                RSS_Feed rssFeed = new RSS_Feed();
                 // The first argument marks a startup call and the second selects the S9 registry
                 // key; the D1 variant passes false for the key.
-                rSS_Feed.LoadWindow(true, true);
+                rssFeed.LoadWindow(true, true);
             }
             catch (System.Exception e)
             {
@@ -67,8 +67,8 @@ namespace ProWriteHydraWPFPlugin
         {
             try
             {
-                RSS_Feed rSS_Feed = new RSS_Feed();
-                rSS_Feed.LoadWindow(true, false);
+                RSS_Feed rssFeed = new RSS_Feed();
+                rssFeed.LoadWindow(true, false);
             }
             catch (System.Exception e)
             {

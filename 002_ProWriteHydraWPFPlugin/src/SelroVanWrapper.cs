@@ -26,7 +26,7 @@ namespace ProWriteHydraWPFPlugin
         {
             // Each call adds the handler again, so repeated sign-ins register duplicate handlers.
             // This is harmless because they all return the same assemblies.
-            AppDomain.CurrentDomain.AssemblyResolve += VisualizerResolveEventHandler;// Added for the Auth0 integration
+            AppDomain.CurrentDomain.AssemblyResolve += AssemblyResolveEventHandler;// Added for the Auth0 integration
             // Auth0 Integration requires TSL 1.2
             System.Net.ServicePointManager.SecurityProtocol = System.Net.SecurityProtocolType.Tls12;
             return PluginInstance.AuthenticateFabricationManager(out roles, out errorDescription);
@@ -34,7 +34,7 @@ namespace ProWriteHydraWPFPlugin
 
         public bool AuthenticateProWriteS9(out string roles, out string errorDescription)
         {
-            AppDomain.CurrentDomain.AssemblyResolve += VisualizerResolveEventHandler;// Added for the Auth0 integration
+            AppDomain.CurrentDomain.AssemblyResolve += AssemblyResolveEventHandler;// Added for the Auth0 integration
             // Auth0 Integration requires TSL 1.2
             System.Net.ServicePointManager.SecurityProtocol = System.Net.SecurityProtocolType.Tls12;
             return PluginInstance.AuthenticateProWriteS9(out roles, out errorDescription);
@@ -42,7 +42,7 @@ namespace ProWriteHydraWPFPlugin
 
         public bool AuthenticateProWriteD1(out string roles, out string errorDescription)
         {
-            AppDomain.CurrentDomain.AssemblyResolve += VisualizerResolveEventHandler;// Added for the Auth0 integration
+            AppDomain.CurrentDomain.AssemblyResolve += AssemblyResolveEventHandler;// Added for the Auth0 integration
             // Auth0 Integration requires TSL 1.2
             System.Net.ServicePointManager.SecurityProtocol = System.Net.SecurityProtocolType.Tls12;
             return PluginInstance.AuthenticateProWriteD1(out roles, out errorDescription);
@@ -50,7 +50,7 @@ namespace ProWriteHydraWPFPlugin
 
         public bool AuthenticateDesignCalcs(out string roles, out string errorDescription)
         {
-            AppDomain.CurrentDomain.AssemblyResolve += VisualizerResolveEventHandler;// Added for the Auth0 integration
+            AppDomain.CurrentDomain.AssemblyResolve += AssemblyResolveEventHandler;// Added for the Auth0 integration
                                                                                      // Auth0 Integration requires TSL 1.2
             System.Net.ServicePointManager.SecurityProtocol = System.Net.SecurityProtocolType.Tls12;
             return PluginInstance.AuthenticateDesignCalcs(out roles, out errorDescription);
@@ -61,7 +61,7 @@ namespace ProWriteHydraWPFPlugin
             PluginInstance.LogoutUser();
         }
         /// Added for the Auth0 integration (Begin)
-        private static System.Reflection.Assembly VisualizerResolveEventHandler(object sender, ResolveEventArgs args)
+        private static System.Reflection.Assembly AssemblyResolveEventHandler(object sender, ResolveEventArgs args)
         {
 
             // Redirects any requested version of these assemblies to the one loaded with this
