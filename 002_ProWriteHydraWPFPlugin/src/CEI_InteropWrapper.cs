@@ -46,8 +46,7 @@ namespace ProWriteHydraWPFPlugin
             // The result of Initialize is discarded, so a failed setup shows up only later, as a
             // false return from CheckUpdateStatus.
             InitializeComponent();
-            bool result = false;
-            result = this.Initialize();
+            this.Initialize();
         }
         
         /// <summary>

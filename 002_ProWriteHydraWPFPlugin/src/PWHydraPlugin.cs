@@ -22,7 +22,7 @@ namespace ProWriteHydraWPFPlugin
 
     [RemObjects.Hydra.Plugin]
     [RemObjects.Hydra.VisualPlugin]
-    [NeedsManagedWrapper((typeof(Wrapper)))]
+    [NeedsManagedWrapper(typeof(Wrapper))]
     public partial class PWHydraPlugin : RemObjects.Hydra.WPF.VisualPlugin, IPWHydraPlugin
     {
         public PWHydraPlugin()

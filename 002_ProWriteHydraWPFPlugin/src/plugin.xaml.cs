@@ -9,7 +9,7 @@ namespace ProWriteHydraWPFPlugin
 {
     [RemObjects.Hydra.Plugin]
     [RemObjects.Hydra.VisualPlugin]
-    [NeedsManagedWrapper((typeof(SelroVanWrapper)))]
+    [NeedsManagedWrapper(typeof(SelroVanWrapper))]
     public partial class Plugin : RemObjects.Hydra.WPF.VisualPlugin, IUserAuthenticationHydra
     {
         /// <summary>
